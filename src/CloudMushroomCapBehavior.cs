@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Cap that spawns a cloud when Mindy hits it, at most once per cooldownTime.
+/// </summary>
+public class CloudMushroomCapBehavior : Object
+{
+    public GameObject cloudPrefab;
+    public GameObject cloudSpawnPosition;
+
+    /// <summary>
+    /// Starts true, so spawning does not wait for the stump; EnableToSpawnCloud only sets it again.
+    /// </summary>
+    private bool isEnableToSpawnCloud = true;
+
+    private bool isCooldown;
+    public float cooldownTime;
+
+    public List<GameObject> clouds = new List<GameObject>();
+
+    public void EnableToSpawnCloud()
+    {
+        isEnableToSpawnCloud = true;
+    }
+
+    void Cooldown()
+    {
+        isCooldown = false;
+    }
+
+    void SpawnCloud()
+    {
+        Instantiate(cloudPrefab, cloudSpawnPosition.transform.position, new Quaternion());
+        // Later hits are ignored until Cooldown runs cooldownTime seconds later.
+        isCooldown = true;
+        Invoke("Cooldown", cooldownTime);
+    }
+
+    public override void Damaged(string actor)
+    {
+        if (actor == "Mindy" && isEnableToSpawnCloud == true && isCooldown == false)
+        {
+            SpawnCloud();
+        }
+    }
+
+    public override void Destroyed() 
+    {
+
+    }
+
+    public override void Using(string actor) 
+    { 
+
+    }
+
+}
