@@ -52,6 +52,8 @@ public class MoveCamera : MonoBehaviour
         cam = GetComponent<Camera>();
         // Zoom zones are collected once, so zones created after Awake are ignored.
         zoomOutArea = GameObject.FindGameObjectsWithTag("CameraZoomOUT");
+        // Builds the level's original and cave playlists
+        playlistmanager.PlayListInit();
 
     }
 

@@ -35,10 +35,10 @@ public class PlaylistManager : MonoBehaviour
     public List<float> MusicInit(List<AudioClip> musicList)
     {
         /* Calculate length of all songs in current playlist */
+        // A new list on each call, so each playlist keeps the lengths of its own songs.
+        playlistinfo.musiclengthlist = new List<float>();
         for (int i=0; i < musicList.Count; i++)
         {
-            // Appends to playlistinfo.musiclengthlist rather than a new list, so that list must
-            // already exist when this runs.
             playlistinfo.musiclengthlist.Add(musicList[i].length);
         }
         return playlistinfo.musiclengthlist;

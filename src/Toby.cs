@@ -9,7 +9,7 @@ using System;
 [RequireComponent(typeof(CharacterController2D))]
 [RequireComponent(typeof(AudioManager))]
 
-public class PlayerToby : MonoBehaviour
+public class Toby : PlayerClass
 {
     private System.Random randomer;
 
@@ -105,12 +105,15 @@ public class PlayerToby : MonoBehaviour
     private bool isPushBack;
     private float pushbackSpeed = 0.5f;
     public string objectToActivate = string.Empty;
+    // Key bindings of the key config menu
+    private KeyMapping keys;
 
     // Use this for initialization
     void Start()
     {
         randomer = new System.Random();
         controller = GetComponent<CharacterController2D>();
+        keys = Camera.main.GetComponent<KeyMapping>();
         // With maxJumpHeight 4 and timeToJumpApex 0.4, gravity is -8 / 0.16 = -50 and
         // maxJumpVelocity is 50 * 0.4 = 20, so the rise peaks at 4 units after 0.4 s.
         gravity = -(2 * maxJumpHeight) / Mathf.Pow(timeToJumpApex, 2);
@@ -158,7 +161,7 @@ public class PlayerToby : MonoBehaviour
         }
     }
 
-    public void Jump(float jumpForce, Vector2 direction)
+    public void EnvironmentJump(float jumpForce, Vector2 direction)
     {
         isJump = true;
         jumpDirection = direction;
@@ -190,7 +193,7 @@ public class PlayerToby : MonoBehaviour
     private void Move()
     {
         SpriteRenderer flipspriterenderer = GetComponent<SpriteRenderer>();
-        input = new Vector2(Input.GetAxisRaw("HorizontalToby"), Input.GetAxisRaw("JumpToby"));
+        input = new Vector2(Mathf.Clamp(Input.GetAxisRaw("HorizontalToby") + (Input.GetKey(keys.rightToby) ? 1 : 0) - (Input.GetKey(keys.leftToby) ? 1 : 0), -1, 1), Input.GetAxisRaw("JumpToby"));
         if (input != Vector2.zero)
         {
             moving = true;
@@ -242,7 +245,7 @@ public class PlayerToby : MonoBehaviour
                 Animaattori(AnimationRUN);
             }
             //for jumping up
-            if (Input.GetButton("JumpToby") || Input.GetAxisRaw("JumpToby") > 0.2f)
+            if (Input.GetButton("JumpToby") || Input.GetAxisRaw("JumpToby") > 0.2f || Input.GetKey(keys.jumpToby))
             {
                 jumptimerunner = Time.time;
                 // In bubble mode there is no ground check. Holding jump re-applies
@@ -260,7 +263,7 @@ public class PlayerToby : MonoBehaviour
             // The bubble path falls with Bubblegravity instead of the derived gravity.
             controller.Move(velocity * Time.deltaTime, input);
             // for crouching
-            if (Input.GetButton("CrouchToby") || Input.GetAxisRaw("CrouchToby") > 0.2f)
+            if (Input.GetButton("CrouchToby") || Input.GetAxisRaw("CrouchToby") > 0.2f || Input.GetKey(keys.crouchToby))
             {
                 crouching = true;
                 Animaattori(AnimationCROUCHIDLE);
@@ -281,7 +284,7 @@ public class PlayerToby : MonoBehaviour
                 mushroomJump(mushRoomJumpMultiplier, mushroomJumpDirection);
             }
 
-            if (Input.GetButton("CrouchToby") || Input.GetAxisRaw("CrouchToby") > 0.2f)
+            if (Input.GetButton("CrouchToby") || Input.GetAxisRaw("CrouchToby") > 0.2f || Input.GetKey(keys.crouchToby))
             {
                 controller.StandUp(standingboxsize, crouchboxsize);
                 crouching = true;
@@ -350,7 +353,7 @@ public class PlayerToby : MonoBehaviour
             }
             // Because the axis check counts a held button, holding jump re-jumps every
             // jumpgoaltimer seconds while grounded.
-            if (Input.GetButtonDown("JumpToby") || Input.GetAxisRaw("JumpToby") > 0.2f)
+            if (Input.GetButtonDown("JumpToby") || Input.GetAxisRaw("JumpToby") > 0.2f || Input.GetKeyDown(keys.jumpToby))
             {
                 jumptimerunner = Time.time;
 
@@ -363,23 +366,27 @@ public class PlayerToby : MonoBehaviour
                     velocity.y = maxJumpVelocity;
                 }
             }
-            if (Input.GetButtonDown("ActionToby") || Input.GetAxisRaw("ActionToby") > 0.2f)
+            if (Input.GetButtonDown("ActionToby") || Input.GetAxisRaw("ActionToby") > 0.2f || Input.GetKeyDown(keys.actionToby))
             {
                 audiomanager.PlaySoundEffect( Audio, actionsoundlist[randomer.Next(0, actionsoundlist.Count)], soundeffectvolume, 0.5f );
+                if (activeObject != null)
+                {
+                    activeObject.Damaged("Toby");
+                }
                 Animaattori(AnimationACTION);
             }
             // WindMill and Rope animate while the button is held. Lever and the plain interaction
             // need a fresh press.
-            if (objectToActivate == "WindMill" && Input.GetButton("InteractToby"))
+            if (objectToActivate == "WindMill" && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby)))
             {
                 Animaattori(AnimationINTERACTIONwindmill);
             }
-            else if (objectToActivate == "Rope" && Input.GetButton("InteractToby"))
+            else if (objectToActivate == "Rope" && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby)))
             {
                 Debug.Log("here");
                 Animaattori(AnimationINTERACTIONrope);
             }
-            else if (Input.GetButtonDown("InteractToby"))
+            else if (Input.GetButtonDown("InteractToby") || Input.GetKeyDown(keys.interactToby))
             {
                 // Tags other than these, WindMill and Rope get no animation on press.
                 if (objectToActivate == string.Empty || objectToActivate == null)
@@ -390,6 +397,11 @@ public class PlayerToby : MonoBehaviour
                 {
                     Animaattori(AnimationINTERACTIONlever);
                 }
+            }
+            // Used every step while held, as the lift moves one step a call
+            if (activeObject != null && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby)))
+            {
+                activeObject.Using("Toby");
             }
             // Pushback replaces the input-driven velocity and always pushes toward negative x, for
             // example -0.5 * 6 = -3. Gravity is still added below.
@@ -412,9 +424,16 @@ public class PlayerToby : MonoBehaviour
 
         //for ground checking 
         CollisionDetector(controller.collisions.VerticalCollision, controller.collisions.HorizontalCollision);
+
+        // What the boxes, spooky areas and the basket read through GetCharInfo
+        charInfo.isPushBack = isPushBack;
+        charInfo.isCrouching = crouching;
+        charInfo.interactIsPressed = Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby);
+        charInfo.actionIsPressed = Input.GetButton("ActionToby") || Input.GetAxisRaw("ActionToby") > 0.2f || Input.GetKey(keys.actionToby);
+        charInfo.isPushing = controller.collisions.HorizontalCollision != null && controller.collisions.HorizontalCollision.tag == "Box" && input.x != 0;
     }
 
-    public void ActiveObject(string tag)
+    public override void ActiveObject(string tag)
     {
         objectToActivate = tag;
     }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 [RequireComponent(typeof(CharacterController2D))]
 [RequireComponent(typeof(AudioManager))]
 
-public class PlayerMindy : MonoBehaviour
+public class Mindy : PlayerClass
 {
     private System.Random randomer;
     private CharacterController2D controller;
@@ -72,6 +72,8 @@ public class PlayerMindy : MonoBehaviour
 
 
     public string objectToActivate = string.Empty;
+    // Key bindings of the key config menu
+    private KeyMapping keys;
 
     private float pushbackSpeed = 0.5f;
 
@@ -82,6 +84,7 @@ public class PlayerMindy : MonoBehaviour
     {
         randomer = new System.Random();
         controller = GetComponent<CharacterController2D>();
+        keys = Camera.main.GetComponent<KeyMapping>();
         // Example: maxJumpHeight 2 and timeToJumpApex 0.4 give gravity -25 and a jump velocity of
         // 10.
         gravity = -(2 * maxJumpHeight) / Mathf.Pow(timeToJumpApex, 2);
@@ -140,7 +143,7 @@ public class PlayerMindy : MonoBehaviour
 
     }
 
-    public void Jump(float jumpForce, Vector2 direction)
+    public void EnvironmentJump(float jumpForce, Vector2 direction)
     {
         isJump = true;
         jumpDirection = direction;
@@ -172,7 +175,7 @@ public class PlayerMindy : MonoBehaviour
 
         SpriteRenderer sprite;
         sprite = this.GetComponent<SpriteRenderer>();
-        input = new Vector2(Input.GetAxisRaw("HorizontalMindy"), Input.GetAxisRaw("JumpMindy"));
+        input = new Vector2(Mathf.Clamp(Input.GetAxisRaw("HorizontalMindy") + (Input.GetKey(keys.rightMindy) ? 1 : 0) - (Input.GetKey(keys.leftMindy) ? 1 : 0), -1, 1), Input.GetAxisRaw("JumpMindy"));
 
         if (input != Vector2.zero)
         {
@@ -235,7 +238,7 @@ public class PlayerMindy : MonoBehaviour
                 Animaattori(AnimationRUN);
             }
 
-            if (Input.GetButton("JumpMindy") || Input.GetAxisRaw("JumpMindy") > 0.2f)
+            if (Input.GetButton("JumpMindy") || Input.GetAxisRaw("JumpMindy") > 0.2f || Input.GetKey(keys.jumpMindy))
             {
                 jumptimerunner = Time.time;
 
@@ -254,7 +257,7 @@ public class PlayerMindy : MonoBehaviour
             controller.Move(velocity * Time.deltaTime, input);
            
             
-            if (Input.GetButton("CrouchMindy") || Input.GetAxisRaw("CrouchMindy") > 0.2f)
+            if (Input.GetButton("CrouchMindy") || Input.GetAxisRaw("CrouchMindy") > 0.2f || Input.GetKey(keys.crouchMindy))
             {
                 crouching = true;
                 Animaattori(AnimationCROUCHIDLE);
@@ -276,7 +279,7 @@ public class PlayerMindy : MonoBehaviour
                 mushroomJump(mushRoomJumpMultiplier, mushroomJumpDirection);
             }
 
-            if (Input.GetButton("CrouchMindy") || Input.GetAxisRaw("CrouchMindy") > 0.2f)
+            if (Input.GetButton("CrouchMindy") || Input.GetAxisRaw("CrouchMindy") > 0.2f || Input.GetKey(keys.crouchMindy))
             {
                 //Crouching 
                 controller.StandUp(standingboxsize, crouchboxsize);
@@ -347,7 +350,7 @@ public class PlayerMindy : MonoBehaviour
                }
             }
 
-            if(Input.GetButtonDown("JumpMindy") || Input.GetAxisRaw("JumpMindy") > 0.2f)
+            if(Input.GetButtonDown("JumpMindy") || Input.GetAxisRaw("JumpMindy") > 0.2f || Input.GetKeyDown(keys.jumpMindy))
             {
                 jumptimerunner = Time.time;
               
@@ -365,23 +368,27 @@ public class PlayerMindy : MonoBehaviour
 
             }
 
-            if(Input.GetButtonDown("ActionMindy") || Input.GetAxisRaw("ActionMindy") > 0.2f)
+            if(Input.GetButtonDown("ActionMindy") || Input.GetAxisRaw("ActionMindy") > 0.2f || Input.GetKeyDown(keys.actionMindy))
             {
                 audiomanager.PlaySoundEffect(Audio, actionsoundlist[randomer.Next(0, actionsoundlist.Count)], soundeffectvolume,0.5f);
+                if (activeObject != null)
+                {
+                    activeObject.Damaged("Mindy");
+                }
                 Animaattori(AnimationACTION);
             }
 
-            if (objectToActivate=="WindMill" && Input.GetButton("InteractMindy"))
+            if (objectToActivate=="WindMill" && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy)))
             {
                 Animaattori(AnimationINTERACTIONwindmill);
 
             }
-            else if (objectToActivate == "Rope" && Input.GetButton("InteractMindy"))
+            else if (objectToActivate == "Rope" && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy)))
             {
                 Debug.Log("here");
                 Animaattori(AnimationINTERACTIONrope);
             }
-            else if (Input.GetButtonDown("InteractMindy"))
+            else if (Input.GetButtonDown("InteractMindy") || Input.GetKeyDown(keys.interactMindy))
             {
                 // A null or empty tag plays the plain interaction; any other unlisted tag plays
                 // nothing.
@@ -393,6 +400,11 @@ public class PlayerMindy : MonoBehaviour
                 {
                     Animaattori(AnimationINTERACTIONlever);
                 }
+            }
+            // Used every step while held, as the lift moves one step a call
+            if (activeObject != null && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy)))
+            {
+                activeObject.Using("Mindy");
             }
             // Push-back overrides both input and any jump, moving left at a fraction of moveSpeed.
             if (isPushBack)
@@ -417,11 +429,22 @@ public class PlayerMindy : MonoBehaviour
 
         CollisionDetector(controller.collisions.VerticalCollision, controller.collisions.HorizontalCollision);
 
+        // What the boxes, spooky areas and the basket read through GetCharInfo
+        charInfo.isPushBack = isPushBack;
+        charInfo.isCrouching = crouching;
+        charInfo.interactIsPressed = Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy);
+        charInfo.actionIsPressed = Input.GetButton("ActionMindy") || Input.GetAxisRaw("ActionMindy") > 0.2f || Input.GetKey(keys.actionMindy);
+        charInfo.isPushing = controller.collisions.HorizontalCollision != null && controller.collisions.HorizontalCollision.tag == "Box" && input.x != 0;
     }
 
-    public void ActiveObject(string tag)
+    public override void ActiveObject(string tag)
     {
         objectToActivate = tag;
+    }
+
+    public string GetObjectToActivate()
+    {
+        return objectToActivate;
     }
     
     /// <summary>

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays sound effects and the background playlist. The volumes are the ones the options menu
+/// saves, 1 where never saved.
+/// </summary>
+public class AudioManager : MonoBehaviour
+{
+    public static float soundVolume = 1f;
+    public static float maxMusicVolume = 1f;
+
+    // The playlist PlayMusic is playing
+    private AudioSource musicSource;
+    private List<AudioClip> musicPlaylist;
+    private float musicPlaylistVolume;
+    private int songIndex;
+
+    void Awake()
+    {
+        soundVolume = PlayerPrefs.HasKey("soundVolume") ? PlayerPrefs.GetFloat("soundVolume") : 1f;
+        maxMusicVolume = PlayerPrefs.HasKey("musicVolume") ? PlayerPrefs.GetFloat("musicVolume") : 1f;
+    }
+
+    /// <summary>
+    /// Plays clip on source at volume. A call for the clip the source is still playing starts it
+    /// again only once it has played X seconds, so callers can ask every frame.
+    /// </summary>
+    public void PlaySoundEffect(AudioSource source, AudioClip clip, float volume, float X)
+    {
+        if (source == null)
+        {
+            return;
+        }
+        if (source.isPlaying && source.clip == clip && source.time < X)
+        {
+            return;
+        }
+        source.clip = clip;
+        source.volume = volume;
+        source.Play();
+    }
+
+    /// <summary>
+    /// Plays the songs in order on source, each after the one before has played its length, and
+    /// from the first again after the last. A new call starts over with its own list.
+    /// </summary>
+    public void PlayMusic(AudioSource source, List<AudioClip> musicList, float musicVolume)
+    {
+        CancelInvoke("PlayNextSong");
+        musicSource = source;
+        musicPlaylist = musicList;
+        musicPlaylistVolume = musicVolume;
+        songIndex = 0;
+        PlaySong();
+    }
+
+    private void PlaySong()
+    {
+        if (musicSource == null || musicPlaylist == null || musicPlaylist.Count == 0)
+        {
+            return;
+        }
+        AudioClip song = musicPlaylist[songIndex];
+        musicSource.clip = song;
+        musicSource.volume = musicPlaylistVolume;
+        musicSource.Play();
+        Invoke("PlayNextSong", song.length);
+    }
+
+    private void PlayNextSong()
+    {
+        songIndex = (songIndex + 1) % musicPlaylist.Count;
+        PlaySong();
+    }
+}
