@@ -312,11 +312,19 @@ namespace UnityEngine
 					copy.SetValue(Mapped(copy.GetValue(i), map), i);
 				return copy;
 			}
-			if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+			// Lists and dictionaries are the copy's own
+			if (value is IList list)
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list)
 					copy.Add(Mapped(item, map));
+				return copy;
+			}
+			if (value is IDictionary dictionary)
+			{
+				IDictionary copy = (IDictionary)Activator.CreateInstance(value.GetType());
+				foreach (DictionaryEntry entry in dictionary)
+					copy.Add(entry.Key, Mapped(entry.Value, map));
 				return copy;
 			}
 			return value;
