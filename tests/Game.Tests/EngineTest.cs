@@ -57,7 +57,7 @@ namespace Game.Tests
 			return keys;
 		}
 
-		// A player as the level holds it, standing on a floor below it
+		// A player as the level holds it
 		protected static T Player<T>(string name, Vector2 position) where T : PlayerClass
 		{
 			GameObject go = Box(name, position, new Vector2(1, 2), tag: "Player");
