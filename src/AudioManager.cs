@@ -28,10 +28,6 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlaySoundEffect(AudioSource source, AudioClip clip, float volume, float X)
     {
-        if (source == null)
-        {
-            return;
-        }
         if (source.isPlaying && source.clip == clip && source.time < X)
         {
             return;
@@ -57,7 +53,7 @@ public class AudioManager : MonoBehaviour
 
     private void PlaySong()
     {
-        if (musicSource == null || musicPlaylist == null || musicPlaylist.Count == 0)
+        if (musicPlaylist.Count == 0)
         {
             return;
         }

@@ -494,7 +494,6 @@ namespace Game.Tests
 			AudioSource source = audio.gameObject.AddComponent<AudioSource>();
 			AudioClip a = Clip("a"), b = Clip("b");
 			Engine.Frame();
-			audio.PlaySoundEffect(null, a, 1, 0.1f);
 			audio.PlaySoundEffect(source, a, 1, 0.1f);
 			Engine.Frames(3);
 			audio.PlaySoundEffect(source, a, 0.5f, 0.1f);

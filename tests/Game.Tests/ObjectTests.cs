@@ -93,6 +93,7 @@ namespace Game.Tests
 			Lever l = At<Lever>("Lever", 0, "Lever");
 			l.targetOfLever = target;
 			l.animator = With<Animator>(l);
+			l.Audio = With<AudioSource>(l);
 			l.coolDown = 0.5f;
 			return l;
 		}
