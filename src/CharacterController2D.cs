@@ -8,11 +8,6 @@ public class CharacterController2D : RaycastController
 {
     public CollisionInfo collisions;
 
-    public override void Start()
-    {
-        base.Start();
-    }
-
     /// <summary>
     /// Moves by velocity, stopped by whatever the rays hit. input is taken for the callers and not
     /// used here.
