@@ -3,24 +3,24 @@ using UnityEngine;
 
 /// <summary>
 /// Plays sound effects and the background playlist. The volumes are the ones the options menu
-/// saves, 1 where never saved.
+/// saves, 1 where never saved, read anew each time.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
-    public static float soundVolume = 1f;
-    public static float maxMusicVolume = 1f;
+    public static float soundVolume
+    {
+        get { return PlayerPrefs.HasKey("soundVolume") ? PlayerPrefs.GetFloat("soundVolume") : 1f; }
+    }
+    public static float maxMusicVolume
+    {
+        get { return PlayerPrefs.HasKey("musicVolume") ? PlayerPrefs.GetFloat("musicVolume") : 1f; }
+    }
 
     // The playlist PlayMusic is playing
     private AudioSource musicSource;
     private List<AudioClip> musicPlaylist;
     private float musicPlaylistVolume;
     private int songIndex;
-
-    void Awake()
-    {
-        soundVolume = PlayerPrefs.HasKey("soundVolume") ? PlayerPrefs.GetFloat("soundVolume") : 1f;
-        maxMusicVolume = PlayerPrefs.HasKey("musicVolume") ? PlayerPrefs.GetFloat("musicVolume") : 1f;
-    }
 
     /// <summary>
     /// Plays clip on source at volume. A call for the clip the source is still playing starts it

@@ -10,9 +10,9 @@ public class CloudMushroomCapBehavior : Object
     public GameObject cloudSpawnPosition;
 
     /// <summary>
-    /// Starts true, so spawning does not wait for the stump; EnableToSpawnCloud only sets it again.
+    /// Starts false; the stump sets it through EnableToSpawnCloud when it breaks.
     /// </summary>
-    private bool isEnableToSpawnCloud = true;
+    private bool isEnableToSpawnCloud = false;
 
     private bool isCooldown;
     public float cooldownTime;

@@ -89,9 +89,9 @@ public class KeyConfigManager : MonoBehaviour {
         {
             keyPressed = "None";
         }
-        // Clears any other action that already uses this key; the last button is skipped, and the
-        // list must contain no more than 13 entries.
-        for(int i = 0; i < buttons.Count-1; i++)
+        // Clears any other action that already uses this key; the list must contain no more than
+        // 13 entries.
+        for(int i = 0; i < buttons.Count; i++)
         {
             if(keyPressed == keyMap.inputManager[i].inputKey)
             {

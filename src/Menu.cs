@@ -59,8 +59,7 @@ public class Menu : MonoBehaviour {
 		// Returns 0 if brightness was never saved, so the slider starts at zero on first use.
 		float brightnessValue = PlayerPrefs.GetFloat("lightIntensity");
 		GameObject.Find("BrightnessSlider").GetComponent<Slider>().value = brightnessValue;
-		// Sound and music sliders are filled from the audio manager's live values, not from the
-		// saved preferences.
+		// Sound and music sliders are filled from the saved volumes, 1 where never saved.
 		float soundValue = AudioManager.soundVolume;
 		GameObject.Find("SoundSlider").GetComponent<Slider>().value = soundValue;
 		float musicValue = AudioManager.maxMusicVolume;

@@ -371,7 +371,8 @@ public class Mindy : PlayerClass
             if(Input.GetButtonDown("ActionMindy") || Input.GetAxisRaw("ActionMindy") > 0.2f || Input.GetKeyDown(keys.actionMindy))
             {
                 audiomanager.PlaySoundEffect(Audio, actionsoundlist[randomer.Next(0, actionsoundlist.Count)], soundeffectvolume,0.5f);
-                if (activeObject != null)
+                // A held button keeps the line above firing; the hit comes once per press
+                if (activeObject != null && (Input.GetButtonDown("ActionMindy") || Input.GetKeyDown(keys.actionMindy)))
                 {
                     activeObject.Damaged("Mindy");
                 }
@@ -401,8 +402,10 @@ public class Mindy : PlayerClass
                     Animaattori(AnimationINTERACTIONlever);
                 }
             }
-            // Used every step while held, as the lift moves one step a call
-            if (activeObject != null && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy)))
+            // Used once per press; the lift's crank, tagged Windmill, every step while held, as the
+            // lift moves one step a call
+            if (activeObject != null && (Input.GetButtonDown("InteractMindy") || Input.GetKeyDown(keys.interactMindy)
+                || objectToActivate == "Windmill" && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy))))
             {
                 activeObject.Using("Mindy");
             }

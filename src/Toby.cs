@@ -369,7 +369,8 @@ public class Toby : PlayerClass
             if (Input.GetButtonDown("ActionToby") || Input.GetAxisRaw("ActionToby") > 0.2f || Input.GetKeyDown(keys.actionToby))
             {
                 audiomanager.PlaySoundEffect( Audio, actionsoundlist[randomer.Next(0, actionsoundlist.Count)], soundeffectvolume, 0.5f );
-                if (activeObject != null)
+                // A held button keeps the line above firing; the hit comes once per press
+                if (activeObject != null && (Input.GetButtonDown("ActionToby") || Input.GetKeyDown(keys.actionToby)))
                 {
                     activeObject.Damaged("Toby");
                 }
@@ -398,8 +399,10 @@ public class Toby : PlayerClass
                     Animaattori(AnimationINTERACTIONlever);
                 }
             }
-            // Used every step while held, as the lift moves one step a call
-            if (activeObject != null && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby)))
+            // Used once per press; the lift's crank, tagged Windmill, every step while held, as the
+            // lift moves one step a call
+            if (activeObject != null && (Input.GetButtonDown("InteractToby") || Input.GetKeyDown(keys.interactToby)
+                || objectToActivate == "Windmill" && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby))))
             {
                 activeObject.Using("Toby");
             }

@@ -129,8 +129,8 @@ namespace Game.Tests
 		public void Job3_OptionsFillAcceptSavesBackRestores()
 		{
 			Menu m = MainMenu();
-			AudioManager.soundVolume = 0.3f;
-			AudioManager.maxMusicVolume = 0.6f;
+			PlayerPrefs.SetFloat("soundVolume", 0.3f);
+			PlayerPrefs.SetFloat("musicVolume", 0.6f);
 			PlayerPrefs.SetFloat("lightIntensity", 0.4f);
 			Engine.Frame();
 			m.OptionsPress();
@@ -141,6 +141,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { 0.1f, 0.2f, 0.7f }, Prefs("lightIntensity", "soundVolume", "musicVolume"));
 			Assert.True(!m.OptionsMenu.enabled && m.StartMenu.enabled);
 			m.OptionsPress();
+			Assert.Equal(new[] { 0.1f, 0.2f, 0.7f }, SliderValues());
 			Array.ForEach(sliders, s => s.value = 0.9f);
 			m.OptionsBackPress();
 			Assert.Equal(new[] { 0.1f, 0.2f, 0.7f }, SliderValues());
@@ -232,6 +233,10 @@ namespace Game.Tests
 				Assert.Equal(((KeyCode.A + i).ToString(), (KeyCode.A + i).ToString()), (PlayerPrefs.GetString(KeyNames[i]), Shown(k, i)));
 				Assert.Equal(KeyCode.A + i, keys.inputManager[i].keyCode);
 			}
+			k.setButtonActive(0);
+			Input.Type("m");
+			Engine.Frame();
+			Assert.Equal(("None", KeyCode.None), (Shown(k, 12), keys.toggleCamera));
 		}
 
 		[Fact]
@@ -320,9 +325,7 @@ namespace Game.Tests
 		public void Job9_21_6_MissingPreferencesGiveDefaults()
 		{
 			RenderSettings.ambientLight = Color.red;
-			AudioManager.soundVolume = AudioManager.maxMusicVolume = 0.2f;
 			KeyMapping keys = MainCamera();
-			keys.gameObject.AddComponent<AudioManager>();
 			BrightnessScript b = Add<BrightnessScript>("Brightness");
 			Engine.Frame();
 			Assert.Equal((0.5f, Color.red), (b.lightValue, RenderSettings.ambientLight));

@@ -23,11 +23,11 @@ namespace Game.Tests
 			public override void Using(string actor) => used = actor;
 		}
 
-		// One step with the button held
-		static void Press(string button)
+		// Steps with the button held
+		static void Press(string button, int frames = 1)
 		{
 			Input.Hold(button);
-			Engine.Frame();
+			Engine.Frames(frames);
 			Input.Release(button);
 		}
 
@@ -142,7 +142,7 @@ namespace Game.Tests
 			OnFloor<Toby>("Toby", 0);
 			Bush bush = NewBush(0);
 			Engine.Frame();
-			Press("ActionToby");
+			Press("ActionToby", 5);
 			Assert.Equal(1, bush.health);
 			Assert.Equal(1, Anim(bush, "ActionBellow"));
 			Assert.Equal("hit", bush.Audio.clip.name);
@@ -216,17 +216,10 @@ namespace Game.Tests
 			NewLever(door.gameObject);
 			BoxCollider2D wall = door.GetComponent<BoxCollider2D>();
 			Engine.Frame();
-			Press("InteractToby");
+			Press("InteractToby", 30);
 			Assert.Equal(1, Anim(door));
-			Assert.Equal(0f, wall.offset.y);
-			Engine.Frames(11);
 			Assert.Equal(50f, wall.offset.y);
 			Assert.Equal(50f, door.interactHitBox.transform.position.y);
-			Press("InteractToby");
-			Engine.Frames(11);
-			Assert.Equal(1, Anim(door));
-			Assert.Equal(50f, wall.offset.y);
-			Engine.Frames(5);
 			Press("InteractToby");
 			Press("InteractToby");
 			Engine.Frames(11);
@@ -244,19 +237,21 @@ namespace Game.Tests
 			GameObject target = new GameObject("BoxTarget") { tag = "Box" };
 			target.transform.position = new Vector2(3, 1);
 			Lever toBox = NewLever(target);
+			toBox.transform.position = new Vector2(10, 0);
+			OnFloor<Toby>("Toby", 10);
 			toBox.spawntargetOfLever = Engine.Prefab(new GameObject("Crate") { tag = "Crate" });
 			Spy mill = new GameObject("Mill") { tag = "Windmill" }.AddComponent<Spy>();
 			Lever toMill = NewLever(mill.gameObject);
 			Engine.Frame();
 			toRock.Using("Toby");
-			toBox.Using("Toby");
+			Press("InteractToby", 5);
 			toMill.Using("Mindy");
 			Rigidbody2D body = rock.GetComponent<Rigidbody2D>();
 			Assert.Equal(50f, body.mass);
 			Assert.Equal(RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezeRotation, body.constraints);
 			body.mass = 1;
 			toRock.Using("Toby");
-			toBox.Using("Toby");
+			Press("InteractToby", 5);
 			Assert.Equal(1f, body.mass);
 			Engine.Frames(5);
 			Assert.True(rock.transform.position.y < 0);

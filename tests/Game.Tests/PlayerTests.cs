@@ -70,7 +70,7 @@ namespace Game.Tests
 			Engine.Frame();
 			Input.Hold(KeyCode.Q);
 			Engine.Frames(2);
-			Assert.Equal(("Toby", "TobyToby"), (p.hits, p.uses));
+			Assert.Equal(("Toby", "Toby"), (p.hits, p.uses));
 			Input.Release(KeyCode.Q);
 			Input.Hold(KeyCode.A);
 			Input.Hold(KeyCode.S);
@@ -162,9 +162,9 @@ namespace Game.Tests
 			Probe p = Box("Lever", new Vector2(0.5f, 1.5f), Vector2.one, true, "Lever").AddComponent<Probe>();
 			Engine.Frame();
 			Assert.Equal("Lever", m.objectToActivate);
-			Press("ActionMindy");
+			Press("ActionMindy", 3);
 			Press("InteractMindy", 3);
-			Assert.Equal(("Mindy", "MindyMindyMindy"), (p.hits, p.uses));
+			Assert.Equal(("Mindy", "Mindy"), (p.hits, p.uses));
 			Input.Hold("HorizontalMindy", -1);
 			Engine.Frames(15);
 			Assert.Equal("", m.objectToActivate);
@@ -443,7 +443,7 @@ namespace Game.Tests
 			Players(10, 0);
 			CloudMushroomStumpBehavior s = Box("Stump", new Vector2(0.8f, 1.5f), Vector2.one, true).AddComponent<CloudMushroomStumpBehavior>();
 			(s.healthpoint, s.cooldownTime) = (2, 0.5f);
-			CloudMushroomCapBehavior c = Box("Cap", new Vector2(20, 20), Vector2.one, true).AddComponent<CloudMushroomCapBehavior>();
+			CloudMushroomCapBehavior c = Box("Cap", new Vector2(10.3f, 1.5f), Vector2.one, true).AddComponent<CloudMushroomCapBehavior>();
 			(s.cap, s.capSpawn, c.cooldownTime, c.cloudSpawnPosition) = (c.gameObject, At(10, 1.5f), 0.5f, At(10, 5));
 			GameObject cloud = Box("Cloud", Vector2.zero, new Vector2(3, 1), true, "Cloud");
 			cloud.AddComponent<Rigidbody2D>().gravityScale = 0;
@@ -451,10 +451,12 @@ namespace Game.Tests
 			(cb.speed, cb.DelayBeforeFly, cb.minHeight, cb.maxHeight) = (2, 0.5f, -10, 50);
 			c.cloudPrefab = Engine.Prefab(cloud);
 			Engine.Frame();
+			Press("ActionMindy");
+			Assert.Empty(GameObject.FindGameObjectsWithTag("Cloud"));
 			Press("ActionToby");
 			Press("ActionToby");
 			Engine.Frames(25);
-			Assert.Equal(new Vector3(20, 20, 0), c.transform.position);
+			Assert.Equal(new Vector3(10.3f, 1.5f, 0), c.transform.position);
 			Press("ActionToby");
 			Assert.Equal(new Vector3(10, 1.5f, 0), c.transform.position);
 			Assert.Equal(270f, c.transform.eulerAngles.z, 2);
