@@ -121,6 +121,8 @@ public class Bubble : Object {
             audiomanager.PlaySoundEffect(Audio, bubblepopsoundlist[Random.Range(0,bubblepopsoundlist.Count)], 1f, 0.5f);
 
             Destroyed();
+            // Pops once, though the spike stays inside until the bubble is gone
+            triggerSpikeHit = false;
         }
 
         if(bubblebreaker)
@@ -132,6 +134,7 @@ public class Bubble : Object {
                 audiomanager.PlaySoundEffect(Audio, bubblepopsoundlist[Random.Range(0,bubblepopsoundlist.Count)], 1f, 0.5f);
 
                 Destroyed();
+                bubblebreaker = false;
             }
         }
 

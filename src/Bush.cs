@@ -39,6 +39,8 @@ public class Bush : Object {
     }
     public override void Destroyed()
     {
+        // The pending return to idle would hide the cut-down animation
+        CancelInvoke("Idling");
         BushAnimator.SetInteger("ActionBellow", broken);
         audiomanager.PlaySoundEffect(Audio, grassCutDownSound, 1f, 0.5f);
 

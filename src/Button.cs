@@ -27,10 +27,9 @@ public class Button : MonoBehaviour
         position = targetOfButton.transform.position;
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // GetButtonDown is polled in FixedUpdate, so a press in a frame with no physics step can
-        // be missed.
+        // GetButtonDown holds for one frame, so it is polled every frame, not in FixedUpdate.
         if ((collisionMindyIsTrue == true && Input.GetButtonDown("InteractMindy")) || (collisionTobyIsTrue == true && Input.GetButtonDown("InteractToby")) )
         {
             //test if the button its target will only drop if it has the tag rock target remains active forever.
@@ -52,7 +51,7 @@ public class Button : MonoBehaviour
             else if (targetOfButton.tag == "Box")
             {
                 //test if the button is pressed will only spawn a box if its tagname is box. Can be performed over and over again.
-                Instantiate(spawnTargetOfButton, new Vector2(position.x, position.y + 5), new Quaternion(0, 0, 0, 0));
+                Instantiate(spawnTargetOfButton, new Vector2(position.x, position.y + 5), Quaternion.identity);
             }
         }
     }

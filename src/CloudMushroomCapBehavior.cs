@@ -31,7 +31,7 @@ public class CloudMushroomCapBehavior : Object
 
     void SpawnCloud()
     {
-        Instantiate(cloudPrefab, cloudSpawnPosition.transform.position, new Quaternion());
+        Instantiate(cloudPrefab, cloudSpawnPosition.transform.position, Quaternion.identity);
         // Later hits are ignored until Cooldown runs cooldownTime seconds later.
         isCooldown = true;
         Invoke("Cooldown", cooldownTime);

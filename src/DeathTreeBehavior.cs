@@ -26,11 +26,11 @@ public class DeathTreeBehavior : Object
     }
 
     /// <summary>
-    /// Only damage from Toby fells the tree and shows the stairs; other actors have no effect.
+    /// Only damage from Toby fells the tree and shows the stairs, once; other actors have no effect.
     /// </summary>
     public override void Damaged(string actor)
     {
-        if (actor == "Toby")
+        if (actor == "Toby" && !isUsed)
         {
             ActiveStairs();
         }

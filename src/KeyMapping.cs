@@ -112,9 +112,9 @@ public class KeyMapping : MonoBehaviour
 						if(unknown == string.Empty) {
 							input.keyCode = KeyCode.None;
 						} else {
-							// A single letter or digit is upper-cased to match KeyCode names; a
-							// digit or any non-member name makes Enum.Parse throw.
-							input.keyCode = (KeyCode) System.Enum.Parse(typeof(KeyCode), input.inputKey.ToUpper());
+							// A digit names its Alpha key; a name is matched ignoring case, so a typed
+							// letter and a saved default such as "LeftControl" both parse.
+							input.keyCode = (KeyCode) System.Enum.Parse(typeof(KeyCode), (char.IsDigit(input.inputKey[0]) ? "Alpha" : "") + input.inputKey, true);
 						}
 						break;
 				}

@@ -120,7 +120,7 @@ public class Lever : Object
         else if (targetOfLever.tag == "Box")
         {
             //test if the button is pressed will only spawn a box if its tagname is box. Can be performed over and over again.
-            Instantiate(spawntargetOfLever, new Vector2(spawnPosition.x, spawnPosition.y + 5), new Quaternion(0, 0, 0, 0));
+            Instantiate(spawntargetOfLever, new Vector2(spawnPosition.x, spawnPosition.y + 5), Quaternion.identity);
         }
         // Returns the lever to idle 0.7 seconds after every use.
         Invoke("Idle", 0.7f);

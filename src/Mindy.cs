@@ -255,6 +255,11 @@ public class Mindy : PlayerClass
             velocity.y += Bubblegravity * Time.deltaTime;
             
             controller.Move(velocity * Time.deltaTime, input);
+            // As on foot, contact stops the fall from building up and ends an isJump.
+            if (controller.collisions.above || controller.collisions.below)
+            {
+                velocity.y = 0;
+            }
            
             
             if (Input.GetButton("CrouchMindy") || Input.GetAxisRaw("CrouchMindy") > 0.2f || Input.GetKey(keys.crouchMindy))

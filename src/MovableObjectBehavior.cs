@@ -186,8 +186,9 @@ public class MovableObjectBehavior : Object
 			//change sound
             GetComponent<AudioManager>().PlaySoundEffect (GetComponent<AudioSource>(),boxMove, AudioManager.soundVolume, 0.5f);
             // The move is a fixed step each frame, not scaled by Time.deltaTime, so push speed
-            // depends on the frame rate.
-            transform.Translate(Vector2.left * pushSpeed * boxPushValue);
+            // depends on the frame rate. It is along world X, as boxPushValue is, however the box
+            // is turned.
+            transform.Translate(Vector2.left * pushSpeed * boxPushValue, Space.World);
         }
         else if (isHit == false) {
 			//stop sound

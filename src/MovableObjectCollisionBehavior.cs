@@ -58,9 +58,8 @@ public class MovableObjectCollisionBehavior : MonoBehaviour {
             }
         }
         
-        // Mindy is checked after Toby, so when both are inside, Mindy's result overwrites
-        // isPushing.
-        if(isMindy){
+        // Mindy is checked after Toby and leaves a push of Toby's in place.
+        if(isMindy && !(isToby && isTobyCanPush && isPushing)){
             if (mindy.GetCharInfo().isPushing && Mathf.Abs(mindy.velocity.x) > 0.0f)
             {
                 if (IsplayerFaceTheBox(mindy.transform.position.x, mindy.gameObject.GetComponent<Mindy>().GetFaceDirection()))

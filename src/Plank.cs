@@ -25,14 +25,12 @@ public class Plank : Object
     }
     public override void Damaged(string actor)
     {
-        // Hits from any other actor are ignored entirely.
-        if(actor == "Mindy")
+        // Hits from any other actor, or after the plank broke, are ignored entirely.
+        if(actor == "Mindy" && health > 0)
         {
             PlayAnimation(ANIMATIONCRACKED);
             health--;
             audiomanager.PlaySoundEffect(Audio, boxishitsound,1f,.5f);
-            // Further hits after zero health schedule another break, since health keeps
-            // decreasing.
             if (health <= 0)
             {
                 // The supporting collider goes first, after the delay, so the plank can drop

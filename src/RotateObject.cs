@@ -9,9 +9,8 @@ public class RotateObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // This quaternion is not unit length, and the step is applied every frame, so the turn
-        // speed depends on the frame rate.
-        Quaternion valuetoaddQuaternian = new Quaternion(0, 0, 1.1f, 1.1f);
+        // A quarter turn a second, scaled by the frame's time
+        Quaternion valuetoaddQuaternian = Quaternion.Euler(0, 0, 90f * Time.deltaTime);
         transform.rotation = transform.rotation * valuetoaddQuaternian ;
         Debug.Log(valuetoaddQuaternian);
         Debug.Log(transform.rotation);

@@ -24,9 +24,8 @@ public class StoryText : MonoBehaviour
     {
         if (isPlayerArrive)
         {
-            // Adds speed * fixedDeltaTime per rendered frame: with speed 1 and the default 0.02,
-            // alpha reaches 1 after 50 frames.
-            alphaFadedColor.a += speed * Time.fixedDeltaTime;
+            // Adds speed a second: with speed 1, alpha reaches 1 after one second.
+            alphaFadedColor.a += speed * Time.deltaTime;
             GetComponent<SpriteRenderer>().color = alphaFadedColor;
         }
     }

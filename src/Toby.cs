@@ -262,6 +262,11 @@ public class Toby : PlayerClass
 
             // The bubble path falls with Bubblegravity instead of the derived gravity.
             controller.Move(velocity * Time.deltaTime, input);
+            // As on foot, contact stops the fall from building up and ends an isJump.
+            if (controller.collisions.above || controller.collisions.below)
+            {
+                velocity.y = 0;
+            }
             // for crouching
             if (Input.GetButton("CrouchToby") || Input.GetAxisRaw("CrouchToby") > 0.2f || Input.GetKey(keys.crouchToby))
             {

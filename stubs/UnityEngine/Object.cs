@@ -172,6 +172,8 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 	}
 
+	public enum Space { World, Self }
+
 	public class Transform : Component, IEnumerable
 	{
 		Vector3 worldPosition;
@@ -229,6 +231,7 @@ namespace UnityEngine
 
 		// In the transform's own space
 		public void Translate(Vector3 translation) => position += rotation * translation;
+		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 		public void Rotate(Vector3 eulers) => rotation = rotation * Quaternion.Euler(eulers);
 	}

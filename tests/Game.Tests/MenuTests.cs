@@ -226,12 +226,14 @@ namespace Game.Tests
 			Assert.Equal(("D", "D", KeyCode.D), (PlayerPrefs.GetString("leftMindy"), Shown(k, 0), keys.leftMindy));
 			Assert.Equal(("None", "None", KeyCode.None), (PlayerPrefs.GetString("rightMindy"), Shown(k, 1), keys.rightMindy));
 			Engine.Frame();
+			(k.defaultButtons[4], k.defaultButtons[5]) = (KeyCode.LeftControl, KeyCode.Alpha1);
 			k.setButtonActive(14);
 			Engine.Frame();
 			for (int i = 0; i < 13; i++)
 			{
-				Assert.Equal(((KeyCode.A + i).ToString(), (KeyCode.A + i).ToString()), (PlayerPrefs.GetString(KeyNames[i]), Shown(k, i)));
-				Assert.Equal(KeyCode.A + i, keys.inputManager[i].keyCode);
+				string name = k.defaultButtons[i].ToString();
+				Assert.Equal((name, name), (PlayerPrefs.GetString(KeyNames[i]), Shown(k, i)));
+				Assert.Equal(k.defaultButtons[i], keys.inputManager[i].keyCode);
 			}
 			k.setButtonActive(0);
 			Input.Type("m");
@@ -268,6 +270,11 @@ namespace Game.Tests
 			Input.Type("-");
 			Engine.Frame();
 			Assert.Equal(("None", KeyCode.None), (Shown(k, 9), keys.inputManager[9].keyCode));
+			Engine.Frame();
+			k.setButtonActive(10);
+			Input.Type("1");
+			Engine.Frame();
+			Assert.Equal(("1", KeyCode.Alpha1), (Shown(k, 10), keys.actionToby));
 		}
 
 		[Fact]
@@ -365,7 +372,7 @@ namespace Game.Tests
 			RotateObject r = Add<RotateObject>("Wheel");
 			Engine.Frames(3);
 			Assert.Equal(new Vector3(-5, 2, 0), m.transform.position);
-			Assert.Equal(270f, r.transform.eulerAngles.z, 2);
+			Assert.Equal(5.4f, r.transform.eulerAngles.z, 2);
 		}
 
 		[Fact]

@@ -141,8 +141,10 @@ namespace Game.Tests
 		public void Job15_FloatsInABubble()
 		{
 			MainCamera();
-			Toby t = Player<Toby>("Toby", new Vector2(0, 10));
+			(Mindy m, Toby t) = (Player<Mindy>("Mindy", new Vector2(5, 1.5f)), Player<Toby>("Toby", new Vector2(0, 10)));
+			Floor();
 			new GameObject("Bubble").transform.SetParent(t.transform);
+			new GameObject("Bubble").transform.SetParent(m.transform);
 			Engine.Frames(30);
 			Assert.Equal(-3f, t.velocity.y, 3);
 			Input.Hold("JumpToby");
@@ -152,6 +154,9 @@ namespace Game.Tests
 			Assert.Equal(1.9f, t.velocity.y, 3);
 			Engine.Frames(20);
 			Assert.True(t.velocity.y > 2);
+			Input.Release("JumpToby");
+			Engine.Frames(250);
+			Assert.Equal((0f, 0f, 1.5f), (t.velocity.y, m.velocity.y, Y(m)));
 		}
 
 		[Fact]
@@ -434,6 +439,12 @@ namespace Game.Tests
 			Assert.Equal(0.05f, X(b) - x, 4);
 			AudioSource au = b.GetComponent<AudioSource>();
 			Assert.True(au.isPlaying && au.clip == b.boxMove);
+			b.transform.rotation = Quaternion.Euler(0, 0, 90);
+			(b.leftCollision, b.rightCollision, b.topCollision, b.bottomCollision) = (b.bottomCollision, b.topCollision, b.leftCollision, b.rightCollision);
+			x = X(b);
+			Engine.Frame();
+			Assert.Equal(0.05f, X(b) - x, 4);
+			Assert.Equal(1f, Y(b), 4);
 		}
 
 		[Fact]
@@ -538,9 +549,14 @@ namespace Game.Tests
 			Box("Spike", new Vector2(-10, 5), Vector2.one, true, "Spike");
 			Box("Breaker", new Vector2(-20, 5), Vector2.one, true, "BubbleBreaker");
 			Players(0, 10);
+			foreach (Bubble b in new[] { spiked, broken })
+				(b.bubblepopsound1, b.bubblepopsound2, b.bubblepopsound3, b.bubblepopsound4) = (Clip("1"), Clip("2"), Clip("3"), Clip("4"));
 			Engine.Frame();
 			Press("ActionToby");
 			Press("ActionMindy");
+			Engine.Frames(5);
+			Assert.Equal(0.14f, spiked.Audio.time, 4);
+			Assert.Equal(0.14f, broken.Audio.time, 4);
 			Until(() => carried.transform.parent != null);
 			Box("Breaker", new Vector2(0, 1.5f), Vector2.one, true, "BubbleBreaker");
 			Assert.True(spiked == null && broken == null && hit == null);
