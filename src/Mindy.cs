@@ -107,15 +107,15 @@ public class Mindy : PlayerClass
 
     void FixedUpdate()
     {
-        // Idle is set first each step; any later Animaattori call in Move overrides it, so the
+        // Idle is set first each step; any later PlayAnimation call in Move overrides it, so the
         // last call wins.
-        Animaattori(AnimationIDLE);
+        PlayAnimation(AnimationIDLE);
 
         Move();
 
     }
 
-    private void Animaattori(float animationvalue)
+    private void PlayAnimation(float animationvalue)
     {
         animator.SetFloat("AnimationSwitchValue", animationvalue);
     }
@@ -124,7 +124,7 @@ public class Mindy : PlayerClass
     {
         // The mushroom timer goal is also passed to the sound call.
         audiomanager.PlaySoundEffect(Audio, mushroomsoundlist[randomer.Next(0, mushroomsoundlist.Count)], mushroomjumpsoundvolume, mushroomjumptimergoal);
-        Animaattori(AnimationJUMP);
+        PlayAnimation(AnimationJUMP);
         jumpIsAllowed = false;
         // Resets the jump timer so the mushroom cooldown and normal jump cooldown restart from
         // this bounce.
@@ -173,8 +173,7 @@ public class Mindy : PlayerClass
     private void Move()
     {
 
-        SpriteRenderer sprite;
-        sprite = this.GetComponent<SpriteRenderer>();
+        SpriteRenderer sprite = GetComponent<SpriteRenderer>();
         input = new Vector2(Mathf.Clamp(Input.GetAxisRaw("HorizontalMindy") + (Input.GetKey(keys.rightMindy) ? 1 : 0) - (Input.GetKey(keys.leftMindy) ? 1 : 0), -1, 1), Input.GetAxisRaw("JumpMindy"));
 
         if (input != Vector2.zero)
@@ -230,12 +229,12 @@ public class Mindy : PlayerClass
             if (velocity.x > 0)
             {
                 sprite.flipX = false;
-                Animaattori(AnimationRUN);
+                PlayAnimation(AnimationRUN);
             }
             else if (velocity.x < 0)
             {
                 sprite.flipX = true;
-                Animaattori(AnimationRUN);
+                PlayAnimation(AnimationRUN);
             }
 
             if (Input.GetButton("JumpMindy") || Input.GetAxisRaw("JumpMindy") > 0.2f || Input.GetKey(keys.jumpMindy))
@@ -246,7 +245,7 @@ public class Mindy : PlayerClass
                 // character can keep rising.
                 if (jumptimerunner - jumptime > jumpgoaltimer)
                 {
-                    Animaattori(AnimationJUMP);
+                    PlayAnimation(AnimationJUMP);
                     jumptime = jumptimerunner;
                     velocity.y = bubbleVelocity.y;
                 }
@@ -265,7 +264,7 @@ public class Mindy : PlayerClass
             if (Input.GetButton("CrouchMindy") || Input.GetAxisRaw("CrouchMindy") > 0.2f || Input.GetKey(keys.crouchMindy))
             {
                 crouching = true;
-                Animaattori(AnimationCROUCHIDLE);
+                PlayAnimation(AnimationCROUCHIDLE);
             }
             else{
                 crouching = false;
@@ -289,7 +288,7 @@ public class Mindy : PlayerClass
                 //Crouching 
                 controller.StandUp(standingboxsize, crouchboxsize);
                 crouching = true;
-                Animaattori(AnimationCROUCHIDLE);              
+                PlayAnimation(AnimationCROUCHIDLE);              
                 // The collider is resized before ray spacing and origins are recomputed; reversing
                 // that order would cast from the old size.
                 boxcollider.size = crouchboxsize;
@@ -301,12 +300,12 @@ public class Mindy : PlayerClass
                 if (velocity.x > 0)
                 {
                     sprite.flipX = false;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
                 else if (velocity.x < 0)
                 {
                     sprite.flipX = true;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
             }
 
@@ -324,18 +323,18 @@ public class Mindy : PlayerClass
             else if (controller.collisions.cannotStand)
             {
                 controller.StandUp(standingboxsize, crouchboxsize);
-                Animaattori(AnimationCROUCHIDLE);
+                PlayAnimation(AnimationCROUCHIDLE);
                 crouching = true;
                 velocity.x = input.x * moveSpeed / 2;
                 if (velocity.x > 0)
                 {
                     sprite.flipX = false;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
                 else if (velocity.x < 0)
                 {
                     sprite.flipX = true;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
 
             }
@@ -346,12 +345,12 @@ public class Mindy : PlayerClass
                if (velocity.x > 0)
                {
                    sprite.flipX = false;
-                    Animaattori(AnimationRUN);
+                    PlayAnimation(AnimationRUN);
                }
                else if (velocity.x < 0)
                {
                     sprite.flipX = true;
-                    Animaattori(AnimationRUN);
+                    PlayAnimation(AnimationRUN);
                }
             }
 
@@ -365,7 +364,7 @@ public class Mindy : PlayerClass
                 if (jumptimerunner - jumptime > jumpgoaltimer && controller.collisions.below)
                 {
 
-                      Animaattori(AnimationJUMP);
+                      PlayAnimation(AnimationJUMP);
                     jumptime = jumptimerunner;
                     velocity.y = maxJumpVelocity;
 
@@ -381,18 +380,18 @@ public class Mindy : PlayerClass
                 {
                     activeObject.Damaged("Mindy");
                 }
-                Animaattori(AnimationACTION);
+                PlayAnimation(AnimationACTION);
             }
 
             if (objectToActivate=="WindMill" && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy)))
             {
-                Animaattori(AnimationINTERACTIONwindmill);
+                PlayAnimation(AnimationINTERACTIONwindmill);
 
             }
             else if (objectToActivate == "Rope" && (Input.GetButton("InteractMindy") || Input.GetKey(keys.interactMindy)))
             {
                 Debug.Log("here");
-                Animaattori(AnimationINTERACTIONrope);
+                PlayAnimation(AnimationINTERACTIONrope);
             }
             else if (Input.GetButtonDown("InteractMindy") || Input.GetKeyDown(keys.interactMindy))
             {
@@ -400,11 +399,11 @@ public class Mindy : PlayerClass
                 // nothing.
                 if (objectToActivate == string.Empty || objectToActivate == null)
                 {
-                    Animaattori(AnimationINTERACTION);
+                    PlayAnimation(AnimationINTERACTION);
                 }
                 else if (objectToActivate == "Lever")
                 {
-                    Animaattori(AnimationINTERACTIONlever);
+                    PlayAnimation(AnimationINTERACTIONlever);
                 }
             }
             // Used once per press; the lift's crank, tagged Windmill, every step while held, as the

@@ -129,18 +129,18 @@ public class Toby : PlayerClass
         mushroomsoundlist.Add(mushroom2);
         mushroomsoundlist.Add(mushroom3);
         // This throws at start if PlayerPassTroughCollider is unassigned or has no BoxCollider2D.
-        Physics2D.IgnoreCollision(GetComponent<BoxCollider2D>() as Collider2D , PlayerPassTroughCollider.GetComponent<BoxCollider2D>() as Collider2D);
+        Physics2D.IgnoreCollision(GetComponent<BoxCollider2D>(), PlayerPassTroughCollider.GetComponent<BoxCollider2D>());
     }
     // Called every fixed physics step
     void FixedUpdate()
     {
-        // Idle is set first so that any later Animaattori call in Move overrides it. The last call
+        // Idle is set first so that any later PlayAnimation call in Move overrides it. The last call
         // in a step wins.
-        Animaattori(AnimationIDLE);
+        PlayAnimation(AnimationIDLE);
         Move();
     }
 
-    void Animaattori(float animationvalue)
+    void PlayAnimation(float animationvalue)
     {
         animator.SetFloat("AnimationSwitchValue", animationvalue);
     }
@@ -148,7 +148,7 @@ public class Toby : PlayerClass
     {
         // Next has an exclusive upper bound, so this picks indices 0 to Count - 1.
         audiomanager.PlaySoundEffect( Audio, mushroomsoundlist[randomer.Next(0, mushroomsoundlist.Count)], mushroomjumpsoundvolume, mushroomjumptimergoal);
-        Animaattori(AnimationJUMP);
+        PlayAnimation(AnimationJUMP);
         jumpIsAllowed = false;
         // This restarts the bounce cooldown from the time Move stored just before calling here.
         jumptime = jumptimerunner;
@@ -236,13 +236,13 @@ public class Toby : PlayerClass
             if (velocity.x > 0)
             {
                 flipspriterenderer.flipX = false;
-                Animaattori(AnimationRUN);
+                PlayAnimation(AnimationRUN);
 
             }
             else if (velocity.x < 0)
             {
                 flipspriterenderer.flipX = true;
-                Animaattori(AnimationRUN);
+                PlayAnimation(AnimationRUN);
             }
             //for jumping up
             if (Input.GetButton("JumpToby") || Input.GetAxisRaw("JumpToby") > 0.2f || Input.GetKey(keys.jumpToby))
@@ -252,7 +252,7 @@ public class Toby : PlayerClass
                 // bubbleVelocity.y every jumpgoaltimer seconds.
                 if (jumptimerunner - jumptime > jumpgoaltimer)
                 {
-                    Animaattori(AnimationJUMP);
+                    PlayAnimation(AnimationJUMP);
                     jumptime = jumptimerunner;
                     velocity.y = bubbleVelocity.y;
                 }
@@ -271,7 +271,7 @@ public class Toby : PlayerClass
             if (Input.GetButton("CrouchToby") || Input.GetAxisRaw("CrouchToby") > 0.2f || Input.GetKey(keys.crouchToby))
             {
                 crouching = true;
-                Animaattori(AnimationCROUCHIDLE);
+                PlayAnimation(AnimationCROUCHIDLE);
             }
             else
             {
@@ -293,7 +293,7 @@ public class Toby : PlayerClass
             {
                 controller.StandUp(standingboxsize, crouchboxsize);
                 crouching = true;
-                Animaattori(AnimationCROUCHIDLE);
+                PlayAnimation(AnimationCROUCHIDLE);
                 // Ray spacing and origins are rebuilt after resizing so this step's Move casts
                 // from the crouch box.
                 boxcollider.size = crouchboxsize;
@@ -305,12 +305,12 @@ public class Toby : PlayerClass
                 if (velocity.x > 0)
                 {
                     flipspriterenderer.flipX = false;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
                 else if (velocity.x < 0)
                 {
                     flipspriterenderer.flipX = true;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
             }
             else if (!controller.collisions.cannotStand)
@@ -326,18 +326,18 @@ public class Toby : PlayerClass
             else if (controller.collisions.cannotStand)
             {
                 controller.StandUp(standingboxsize, crouchboxsize);
-                Animaattori(AnimationCROUCHIDLE);
+                PlayAnimation(AnimationCROUCHIDLE);
                 crouching = true;
                 velocity.x = input.x * moveSpeed / 2;
                 if (velocity.x > 0)
                 {
                     flipspriterenderer.flipX = false;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
                 else if (velocity.x < 0)
                 {
                     flipspriterenderer.flipX = true;
-                    Animaattori(AnimationCROUCH);
+                    PlayAnimation(AnimationCROUCH);
                 }
             }
             // This runs after the crouch branches, so full speed applies only when they left
@@ -348,12 +348,12 @@ public class Toby : PlayerClass
                 if (velocity.x > 0)
                 {
                     flipspriterenderer.flipX = false;
-                    Animaattori(AnimationRUN);
+                    PlayAnimation(AnimationRUN);
                 }
                 else if (velocity.x < 0)
                 {
                     flipspriterenderer.flipX = true;
-                    Animaattori(AnimationRUN);
+                    PlayAnimation(AnimationRUN);
                 }
             }
             // Because the axis check counts a held button, holding jump re-jumps every
@@ -366,7 +366,7 @@ public class Toby : PlayerClass
                 // yet.
                 if (jumptimerunner - jumptime > jumpgoaltimer && controller.collisions.below)
                 {
-                    Animaattori(AnimationJUMP);
+                    PlayAnimation(AnimationJUMP);
                     jumptime = jumptimerunner;
                     velocity.y = maxJumpVelocity;
                 }
@@ -379,29 +379,29 @@ public class Toby : PlayerClass
                 {
                     activeObject.Damaged("Toby");
                 }
-                Animaattori(AnimationACTION);
+                PlayAnimation(AnimationACTION);
             }
             // WindMill and Rope animate while the button is held. Lever and the plain interaction
             // need a fresh press.
             if (objectToActivate == "WindMill" && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby)))
             {
-                Animaattori(AnimationINTERACTIONwindmill);
+                PlayAnimation(AnimationINTERACTIONwindmill);
             }
             else if (objectToActivate == "Rope" && (Input.GetButton("InteractToby") || Input.GetKey(keys.interactToby)))
             {
                 Debug.Log("here");
-                Animaattori(AnimationINTERACTIONrope);
+                PlayAnimation(AnimationINTERACTIONrope);
             }
             else if (Input.GetButtonDown("InteractToby") || Input.GetKeyDown(keys.interactToby))
             {
                 // Tags other than these, WindMill and Rope get no animation on press.
                 if (objectToActivate == string.Empty || objectToActivate == null)
                 {
-                    Animaattori(AnimationINTERACTION);
+                    PlayAnimation(AnimationINTERACTION);
                 }
                 else if (objectToActivate == "Lever")
                 {
-                    Animaattori(AnimationINTERACTIONlever);
+                    PlayAnimation(AnimationINTERACTIONlever);
                 }
             }
             // Used once per press; the lift's crank, tagged Windmill, every step while held, as the
