@@ -35,18 +35,18 @@ public class AssetController : RaycastController
             VerticalCollisions(ref velocity);
         }
 
-        float angle = 0f;
+        float moveX = 0f;
         // With no horizontal input the x step is dropped entirely, even if velocity.x is nonzero.
         if (input.x != 0)
-            angle = velocity.x;
+            moveX = velocity.x;
 
-        transform.Translate(angle, velocity.y, 0);
+        transform.Translate(moveX, velocity.y, 0);
     }
 
     private void HorizontalCollisions(ref Vector3 velocity)
     {
         // Fixed probe length for both sides, independent of velocity.
-        float directionX = 0.2f;
+        float probeLength = 0.2f;
 
         for (int i = 0; i < horizontalRayCount; i++)
         {
@@ -54,14 +54,14 @@ public class AssetController : RaycastController
             rayOriginLeft += Vector2.up * (horizontalRaySpacing * i);
             // The origin is nudged 0.1 inward, so with a 0.2 length the ray reaches only about 0.1
             // past the edge.
-            RaycastHit2D hitLeft = Physics2D.Raycast(rayOriginLeft + new Vector2(0.1f, 0f), Vector2.left, directionX, collisionMask);
+            RaycastHit2D hitLeft = Physics2D.Raycast(rayOriginLeft + new Vector2(0.1f, 0f), Vector2.left, probeLength, collisionMask);
 
             Vector2 rayOriginRight = raycastOrigins.bottomRight;
             rayOriginRight += Vector2.up * (horizontalRaySpacing * i);
-            RaycastHit2D hitRight = Physics2D.Raycast(rayOriginRight + new Vector2(-0.1f, 0f), Vector2.right, directionX, collisionMask);
+            RaycastHit2D hitRight = Physics2D.Raycast(rayOriginRight + new Vector2(-0.1f, 0f), Vector2.right, probeLength, collisionMask);
 
-            Debug.DrawRay(rayOriginLeft, Vector2.left * directionX, Color.red);
-            Debug.DrawRay(rayOriginRight, Vector2.right * directionX, Color.blue);
+            Debug.DrawRay(rayOriginLeft, Vector2.left * probeLength, Color.red);
+            Debug.DrawRay(rayOriginRight, Vector2.right * probeLength, Color.blue);
             if (hitLeft)
             {   
                 // Left
@@ -89,7 +89,7 @@ public class AssetController : RaycastController
     private void VerticalCollisions(ref Vector3 velocity)
     {
         // Fixed length for the upward probe; the downward ray uses rayLength instead.
-        float directionY = 0.2f;
+        float probeLength = 0.2f;
         // Example: velocity.y of -0.05 with a skinWidth of 0.015 gives a downward ray of 0.065.
         float rayLength = Mathf.Abs(velocity.y) + skinWidth;
         float directionSign = Mathf.Sign(velocity.y);
@@ -97,7 +97,7 @@ public class AssetController : RaycastController
         {
             Vector2 rayOriginUp = raycastOrigins.topLeft;
             rayOriginUp += Vector2.right * (verticalRaySpacing * i);
-            RaycastHit2D hitUp = Physics2D.Raycast(rayOriginUp, Vector2.up, directionY, collisionMask);
+            RaycastHit2D hitUp = Physics2D.Raycast(rayOriginUp, Vector2.up, probeLength, collisionMask);
 
             Vector2 rayOriginDown = raycastOrigins.bottomLeft;
             rayOriginDown += Vector2.right * (verticalRaySpacing * i);
@@ -105,9 +105,9 @@ public class AssetController : RaycastController
             // velocity.
             RaycastHit2D hitDown = Physics2D.Raycast(rayOriginDown, Vector2.down, rayLength, collisionMask);
 
-            Debug.DrawRay(rayOriginUp, Vector2.up * directionY, Color.red);
+            Debug.DrawRay(rayOriginUp, Vector2.up * probeLength, Color.red);
             // Drawn at the fixed 0.2 length, not the real downward ray length.
-            Debug.DrawRay(rayOriginDown, Vector2.down * directionY, Color.blue);
+            Debug.DrawRay(rayOriginDown, Vector2.down * probeLength, Color.blue);
 
             if (hitUp)
             {
