@@ -41,8 +41,8 @@ public class Bubble : Object {
     /// and about one third stay below 0.59.
     /// </summary>
     private int BUBBLEGROWTHSIZEPERCENTAGE = 3;
-    private int intRandomer;
-    private float floatRandomer;
+    private int sizeRoll;
+    private float targetSize;
 
     private float horizontaltimerunner;
     private float horizontaltime;
@@ -78,14 +78,14 @@ public class Bubble : Object {
         bubbleSuctionSoundlist.Add(bubbleSuction2);
         bubbleSuctionSoundlist.Add(bubbleSuction3);
 
-        intRandomer = Random.Range(0,BUBBLEGROWTHSIZEPERCENTAGE);
+        sizeRoll = Random.Range(0,BUBBLEGROWTHSIZEPERCENTAGE);
 
-        if(intRandomer > 0){
-            floatRandomer = Random.Range(0.6f, 1f);
+        if(sizeRoll > 0){
+            targetSize = Random.Range(0.6f, 1f);
         }else{
             // Bubbles that stop growing below 0.6 never pass the radiusGrowth >= 0.6 test, so no
             // character can enter them.
-            floatRandomer = Random.Range(0f, 0.59f);
+            targetSize = Random.Range(0f, 0.59f);
         }
 
     }
@@ -142,11 +142,11 @@ public class Bubble : Object {
         //if bubble has no parent it will continue its behavior
         if (this.transform.parent == null){
             //if it true is will not evaluate after value has been setted above or below the set value on the bottom
-            if(radiusGrowth < floatRandomer)
+            if(radiusGrowth < targetSize)
             {
                 //if it true then setup radius growth and setup new scale
                 radiusGrowth += 0.01f;
-                // The scale goes up by 0.01 each physics step until it reaches floatRandomer, so
+                // The scale goes up by 0.01 each physics step until it reaches targetSize, so
                 // 0.8 takes about 80 steps.
                 transform.localScale = new Vector3(radiusGrowth, radiusGrowth, 0);
             }
@@ -158,9 +158,9 @@ public class Bubble : Object {
 
                 horizontaltimerunner =  Time.time;
 
-                // The drift reverses every horizontalgoaltimer × floatRandomer seconds, so larger
+                // The drift reverses every horizontalgoaltimer × targetSize seconds, so larger
                 // bubbles swing wider.
-                if(horizontaltimerunner - horizontaltime > horizontalgoaltimer * floatRandomer)
+                if(horizontaltimerunner - horizontaltime > horizontalgoaltimer * targetSize)
                 {
                     bubbleHorizontalSpeed = bubbleHorizontalSpeed * -1;
                     horizontaltime = horizontaltimerunner;
