@@ -24,11 +24,11 @@ public class AudioManager : MonoBehaviour
 
     /// <summary>
     /// Plays clip on source at volume. A call for the clip the source is still playing starts it
-    /// again only once it has played X seconds, so callers can ask every frame.
+    /// again only once it has played restartAfter seconds, so callers can ask every frame.
     /// </summary>
-    public void PlaySoundEffect(AudioSource source, AudioClip clip, float volume, float X)
+    public void PlaySoundEffect(AudioSource source, AudioClip clip, float volume, float restartAfter)
     {
-        if (source.isPlaying && source.clip == clip && source.time < X)
+        if (source.isPlaying && source.clip == clip && source.time < restartAfter)
         {
             return;
         }
