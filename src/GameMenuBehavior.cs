@@ -73,7 +73,6 @@ public class GameMenuBehavior : MonoBehaviour {
     
     public void Pause()
     {
-        // Works exactly like Pause; both flip the current state.
         isPause = !isPause;
 
 		menu.SetActive(isPause);
@@ -87,6 +86,7 @@ public class GameMenuBehavior : MonoBehaviour {
 
 	public void UnPause()
 	{
+		// Works exactly like Pause; both flip the current state.
 		isPause = !isPause;
 	
 		menu.SetActive(isPause);

@@ -21,7 +21,7 @@ public class SpawningBehavior : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        toby = GameObject.Find("Toby"); ;
+        toby = GameObject.Find("Toby");
         mindy = GameObject.Find("Mindy");
 
         if (SpawnNumber != -1)
