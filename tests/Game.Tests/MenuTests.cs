@@ -84,7 +84,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job1_MenuPanelsShowHideAndQuit()
+		public void MenuPanelsShowHideAndQuit()
 		{
 			Menu m = MainMenu();
 			bool quit = false;
@@ -106,7 +106,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job2_StartGameSavesScene1_ContinueKeepsSave()
+		public void StartGameSavesScene1_ContinueKeepsSave()
 		{
 			Menu m = null;
 			Engine.scenes[0] = () => m = MainMenu();
@@ -126,7 +126,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job3_OptionsFillAcceptSavesBackRestores()
+		public void OptionsFillAcceptSavesBackRestores()
 		{
 			Menu m = MainMenu();
 			PlayerPrefs.SetFloat("soundVolume", 0.3f);
@@ -149,7 +149,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job3_PauseMenuOptionsNeedNoStartCanvases()
+		public void PauseMenuOptionsNeedNoStartCanvases()
 		{
 			Menu m = PauseMenu("Pause");
 			Sliders();
@@ -165,7 +165,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job4_FullscreenAndResolution()
+		public void FullscreenAndResolution()
 		{
 			Menu m = Add<Menu>("Menu");
 			Dropdown d = Add<Dropdown>("Resolution");
@@ -189,7 +189,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job5_KeyConfigPanelAndControllerToggle()
+		public void KeyConfigPanelAndControllerToggle()
 		{
 			Menu m = MainMenu();
 			GameObject keys = m.keyConfigImage = new GameObject("KeyImage");
@@ -212,7 +212,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job6_RebindKeyClearsDuplicateAndResets()
+		public void RebindKeyClearsDuplicateAndResets()
 		{
 			PlayerPrefs.SetString("leftMindy", "A");
 			PlayerPrefs.SetString("rightMindy", "D");
@@ -242,7 +242,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job6_NamedKeysAndKeysTypingNoCharacter()
+		public void NamedKeysAndKeysTypingNoCharacter()
 		{
 			KeyMapping keys = MainCamera();
 			KeyConfigManager k = KeyConfig();
@@ -278,7 +278,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job8_CancelPausesAndResumes_LoadsCheckpointOrMenu()
+		public void CancelPausesAndResumes_LoadsCheckpointOrMenu()
 		{
 			MainCamera();
 			Mindy mindy = Player<Mindy>("Mindy", Vector2.zero);
@@ -317,7 +317,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job9_SavedBrightnessBecomesAmbientLight()
+		public void SavedBrightnessBecomesAmbientLight()
 		{
 			PlayerPrefs.SetFloat("lightIntensity", 0.3f);
 			BrightnessScript b = Add<BrightnessScript>("Brightness");
@@ -329,7 +329,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job9_21_6_MissingPreferencesGiveDefaults()
+		public void MissingPreferencesGiveDefaults()
 		{
 			RenderSettings.ambientLight = Color.red;
 			KeyMapping keys = MainCamera();
@@ -341,7 +341,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job10_MenuLoadsAfterDelayOrOnEscapeAndCancel()
+		public void MenuLoadsAfterDelayOrOnEscapeAndCancel()
 		{
 			Engine.scenes[5] = () => Add<SceneUIBehavior>("UI").timeBeforeLoadMenu = 1;
 			Engine.scenes[6] = () => Add<EndSceneUIBehavior>("UI").timeBeforeLoadMenuScene = 1;
@@ -364,7 +364,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job11_EndSceneObjectsMoveAndTurn()
+		public void EndSceneObjectsMoveAndTurn()
 		{
 			MovingObjectEndScene m = Add<MovingObjectEndScene>("Cart", new Vector2(1, 2));
 			m.speed = 2;
@@ -376,7 +376,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job12_CheckpointWritesSave()
+		public void CheckpointWritesSave()
 		{
 			Checkpoint c = Box("Checkpoint", Vector2.zero, Vector2.one, true).AddComponent<Checkpoint>();
 			c.scene = 2;
@@ -395,7 +395,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job12_MissingEmptyOrMalformedSaveKeepsLoadedOne()
+		public void MissingEmptyOrMalformedSaveKeepsLoadedOne()
 		{
 			SaveData kept = SaveLoadGame.savedGame = new SaveData { scene = 4, position = 2 };
 			SaveLoadGame.Load();
@@ -409,7 +409,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job13_PlayersSpawnAtCheckpointAndRespawnWhenOut()
+		public void PlayersSpawnAtCheckpointAndRespawnWhenOut()
 		{
 			SaveLoadGame.SaveCheckPoint(1, 1);
 			SaveLoadGame.savedGame = new SaveData();
@@ -426,7 +426,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job13_SpawnNumberAtStart_RespawnAtLatestCheckpoint()
+		public void SpawnNumberAtStart_RespawnAtLatestCheckpoint()
 		{
 			SaveLoadGame.SaveCheckPoint(1, 1);
 			Spawner(new Vector2(-5, 1), new Vector2(5, 2), new Vector2(9, 3)).SpawnNumber = 0;
@@ -453,7 +453,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job20_LevelSongsPlayInOrder()
+		public void LevelSongsPlayInOrder()
 		{
 			PlayerPrefs.SetFloat("musicVolume", 0.4f);
 			AudioClip a = Clip("a", 1), b = Clip("b", 2);
@@ -473,7 +473,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job20_NewMusicStartsOverWithItsOwnList()
+		public void NewMusicStartsOverWithItsOwnList()
 		{
 			AudioClip a = Clip("a", 1), cave = Clip("cave", 3);
 			MoveCamera cam = MusicCamera(a, Clip("b"));
@@ -484,7 +484,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job21_SavedVolumesAndSoundEffect()
+		public void SavedVolumesAndSoundEffect()
 		{
 			PlayerPrefs.SetFloat("soundVolume", 0.3f);
 			PlayerPrefs.SetFloat("musicVolume", 0.6f);
@@ -498,7 +498,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job21_SameSoundRestartsOnlyAfterX()
+		public void SameSoundRestartsOnlyAfterX()
 		{
 			AudioManager audio = Add<AudioManager>("Toby");
 			AudioSource source = audio.gameObject.AddComponent<AudioSource>();

@@ -137,7 +137,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job22_BushBreaksUnderTobysHits()
+		public void BushBreaksUnderTobysHits()
 		{
 			OnFloor<Toby>("Toby", 0);
 			Bush bush = NewBush(0);
@@ -158,7 +158,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job23_PlankBreaksUnderMindysHits()
+		public void PlankBreaksUnderMindysHits()
 		{
 			OnFloor<Mindy>("Mindy", 0);
 			Plank plank = NewPlank(0);
@@ -204,7 +204,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job26_LeverOpensAndClosesTheDoor()
+		public void LeverOpensAndClosesTheDoor()
 		{
 			OnFloor<Toby>("Toby", 0);
 			Door door = Box("Door", new Vector2(20, 0), new Vector2(1, 2), tag: "Door").AddComponent<Door>();
@@ -262,7 +262,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job27_MindysUsePushesBalloonsOncePerCooldown()
+		public void MindysUsePushesBalloonsOncePerCooldown()
 		{
 			OnFloor<Mindy>("Mindy", 0);
 			WindMill mill = NewMill();
@@ -296,7 +296,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job32_TobysHitFellsTheDeathTree()
+		public void TobysHitFellsTheDeathTree()
 		{
 			OnFloor<Toby>("Toby", 0);
 			DeathTreeBehavior tree = NewTree(0);
@@ -310,7 +310,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job33_GrannyKnockedDownThenDefeated()
+		public void GrannyKnockedDownThenDefeated()
 		{
 			NewGranny();
 			Engine.Frame();
@@ -355,7 +355,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job34_GroupIsClearedOnceTobyEnters()
+		public void GroupIsClearedOnceTobyEnters()
 		{
 			Toby toby = OnFloor<Toby>("Toby", 0);
 			GameObject group = At<GameobjectKillerFromTrigger>("Group", 5).gameObject;
@@ -389,7 +389,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job35_StoryTextFadesInOnceAPlayerEnters()
+		public void StoryTextFadesInOnceAPlayerEnters()
 		{
 			StoryText text = At<StoryText>("Story", 0);
 			SpriteRenderer sprite = With<SpriteRenderer>(text);
@@ -418,7 +418,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job36_WaterBuildsAWavingMesh()
+		public void WaterBuildsAWavingMesh()
 		{
 			Water water = NewWater();
 			water.sortingLayer = "Water";
@@ -461,7 +461,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job37_BackgroundFollowsTheCameraByItsMultiplier()
+		public void BackgroundFollowsTheCameraByItsMultiplier()
 		{
 			Transform cam = MainCamera().transform;
 			cam.position = new Vector2(4, 1);
@@ -483,7 +483,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job38_AssetMovesLandsAndReportsSideHits()
+		public void AssetMovesLandsAndReportsSideHits()
 		{
 			AssetController asset = NewAsset();
 			GameObject wall = Box("Wall", new Vector2(1.05f, 0), Vector2.one);

@@ -53,7 +53,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job7_BoundKeysDriveTobyAndCamera()
+		public void BoundKeysDriveTobyAndCamera()
 		{
 			string[] keys = { "A", "D", "S", "W", "E", "Q", "C" };
 			for (int i = 0; i < 7; i++)
@@ -88,7 +88,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job14_WalksJumpsCrouches()
+		public void WalksJumpsCrouches()
 		{
 			MainCamera();
 			Floor();
@@ -123,7 +123,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job14_NoJumpInAirAndWallStops()
+		public void NoJumpInAirAndWallStops()
 		{
 			MainCamera();
 			Floor();
@@ -138,7 +138,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job15_FloatsInABubble()
+		public void FloatsInABubble()
 		{
 			MainCamera();
 			(Mindy m, Toby t) = (Player<Mindy>("Mindy", new Vector2(5, 1.5f)), Player<Toby>("Toby", new Vector2(0, 10)));
@@ -160,7 +160,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job16_HitsAndUsesTouchedObject()
+		public void HitsAndUsesTouchedObject()
 		{
 			MainCamera();
 			Mindy m = Players(0, 10).Item1;
@@ -178,7 +178,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job17_SpookyAreaPushesBack()
+		public void SpookyAreaPushesBack()
 		{
 			MainCamera();
 			(Mindy m, Toby t) = Players(0, 10);
@@ -213,7 +213,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job18_MushroomDoubleBounce()
+		public void MushroomDoubleBounce()
 		{
 			MainCamera();
 			MushroomBehavior b = Mushroom(3);
@@ -228,7 +228,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job19_CameraFollowsTogglesAndZooms()
+		public void CameraFollowsTogglesAndZooms()
 		{
 			MoveCamera c = Cam();
 			(c.cameraZoomOutValue, c.cameraZoomInValue) = (9, 7);
@@ -263,7 +263,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job24_PuddleBubbleTakesInMindy()
+		public void PuddleBubbleTakesInMindy()
 		{
 			UnityEngine.Random.InitState(2);
 			MainCamera();
@@ -287,7 +287,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job25_ButtonDropsRockAndSpawnsBoxes()
+		public void ButtonDropsRockAndSpawnsBoxes()
 		{
 			MainCamera();
 			Players(0, 10);
@@ -341,7 +341,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job28_BalloonBasketFliesAway()
+		public void BalloonBasketFliesAway()
 		{
 			MainCamera();
 			(Mindy m, Toby t) = Players(0, 2);
@@ -384,7 +384,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job29_LeverAndMindyLowerTheLift()
+		public void LeverAndMindyLowerTheLift()
 		{
 			MainCamera();
 			LiftBehavior l = Lift(out _);
@@ -426,7 +426,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job30_MindyPushesBox()
+		public void MindyPushesBox()
 		{
 			MainCamera();
 			Players(0, -10);
@@ -448,7 +448,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job31_StumpCapAndCloud()
+		public void StumpCapAndCloud()
 		{
 			MainCamera();
 			Players(10, 0);
@@ -483,7 +483,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job16_ParentObjectAndStillTouchedTakenUp()
+		public void ParentObjectAndStillTouchedTakenUp()
 		{
 			MainCamera();
 			Mindy m = Players(0, 10).Item1;
@@ -502,7 +502,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job17_UprightTobyPushedOutAndReleased()
+		public void UprightTobyPushedOutAndReleased()
 		{
 			MainCamera();
 			(Mindy m, Toby t) = Players(8, 1);
@@ -518,7 +518,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job18_SingleBounceIdleAfterAndMushroomFloor()
+		public void SingleBounceIdleAfterAndMushroomFloor()
 		{
 			MainCamera();
 			MushroomBehavior b = Mushroom(3);
@@ -536,7 +536,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job24_BubblesPopBySpikeBreakerTobyAndHeight()
+		public void BubblesPopBySpikeBreakerTobyAndHeight()
 		{
 			UnityEngine.Random.InitState(2);
 			MainCamera();
@@ -566,7 +566,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job25_RockDropsOnceForCharacterAtButton()
+		public void RockDropsOnceForCharacterAtButton()
 		{
 			MainCamera();
 			Players(0, 10);
@@ -583,7 +583,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job28_FewBalloonsStayAndUnpulledRopeNotCut()
+		public void FewBalloonsStayAndUnpulledRopeNotCut()
 		{
 			MainCamera();
 			Players(0, 2);
@@ -602,7 +602,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job29_LiftNeedsClosedRampThenClimbsBack()
+		public void LiftNeedsClosedRampThenClimbsBack()
 		{
 			MainCamera();
 			LiftBehavior l = Lift(out Mindy m);
@@ -626,7 +626,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job30_BoxBlockedByPlayerWallOrRuleAndBreaks()
+		public void BoxBlockedByPlayerWallOrRuleAndBreaks()
 		{
 			MainCamera();
 			(Mindy m, Toby t) = Players(5, 0);
@@ -654,7 +654,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job31_CloudFollowsPlayersAndWrongHitsIgnored()
+		public void CloudFollowsPlayersAndWrongHitsIgnored()
 		{
 			MainCamera();
 			Players(0, 3);
